@@ -126,11 +126,12 @@ public static class Ss3
         guided.maxTime = 0.1f;
 
         // Children come before their parents, so that their Start runs first.
-        var gatePosition = new Vector3(0, 15, 0);
+        var gatePosition = new Vector3(0, 21, 0);
         GameObject checker = Make("Checker", gatePosition);
         Sphere(checker, 4, true);
         checker.AddComponent<OpenerHelperZone>().checker = true;
         GameObject path = Make("Path", gatePosition);
+        path.transform.localScale = Vector3.one * 0.5f;
         path.AddComponent<maskControl>();
         GameObject open = Make("Open", gatePosition);
         open.SetActive(false);
@@ -138,7 +139,7 @@ public static class Ss3
         Sphere(gate, 1, true);
         gate.AddComponent<PathOpener>().ลำดับ = 1;
 
-        GameObject zone = Make("Zone", new Vector3(0, 28, 0));
+        GameObject zone = Make("Zone", new Vector3(0, 34, 0));
         Sphere(zone, 4, true);
         zone.AddComponent<OpenerHelperZone>();
 
@@ -157,7 +158,7 @@ public static class Ss3
         Cannon starter = MakeCannon("Cannon", Vector3.zero, starterRing, camera, shot, guide);
         starter.isStarter = true;
         starter.haveBullet = true;
-        Cannon goal = MakeCannon("Goal", new Vector3(0, 40, 0), Marker(new Vector3(0, 40, 0)), camera, shot, guide);
+        Cannon goal = MakeCannon("Goal", new Vector3(0, 46, 0), Marker(new Vector3(0, 46, 0)), camera, shot, guide);
         goal.ลำดับ = 2;
         goal.winBool = true;
         goal.MarkBrown2 = starterRing;
