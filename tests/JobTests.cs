@@ -280,10 +280,11 @@ public class JobTests
         Assert.Equal(0.01f, Manager.GOver.alpha, 4);
         Ss3.Play(30, 0);
         Assert.True(Scale(Goal.MarkBrown) < 0.1f);
+        Ss3.Play(60, 0);
         int built = Ss3.built;
         Ss3.Play(1, 0, KeyCode.Backspace);
         Assert.Equal(built, Ss3.built);
-        Ss3.Play(70, 0);
+        Ss3.Play(10, 0);
         Assert.Equal(1, Manager.GOver.alpha);
         Ss3.Play(1, 0, KeyCode.Backspace);
         Assert.Equal(built + 1, Ss3.built);
@@ -300,10 +301,11 @@ public class JobTests
         Until(() => Shot == null);
         Ss3.Play(50, 0);
         Assert.Equal(0.5f, Manager.GWin.alpha, 2);
+        Ss3.Play(40, 0);
         int built = Ss3.built;
         Ss3.Play(1, 0, KeyCode.Backspace);
         Assert.Equal(built, Ss3.built);
-        Ss3.Play(50, 0);
+        Ss3.Play(10, 0);
         Ss3.Play(1, 0, KeyCode.Backspace);
         Assert.Equal(built + 1, Ss3.built);
         Assert.True(Starter.haveBullet);
