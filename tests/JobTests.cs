@@ -414,7 +414,10 @@ public class JobTests
         Assert.Equal(1.1f, Scale(ring), 4);
         Assert.Equal(1 - 1 / 30f, ring.GetComponent<Renderer>().material.color.a, 4);
         int frames = 1;
-        Until(() => !Present(ring) || frames++ < 0);
+        for (; Present(ring) && frames < 100; frames++)
+        {
+            Ss3.Play(1, 0);
+        }
         Assert.InRange(frames, 30, 32);
         Until(() => GameObject.FindGameObjectWithTag("Wave") != null);
         Ss3.Play(1, 0);

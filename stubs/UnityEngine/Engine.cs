@@ -75,9 +75,9 @@ namespace UnityEngine
                 {
                     c.gameObject.components.Remove(c);
                 }
-                else
+                else if (o is GameObject g)
                 {
-                    ((GameObject)o).transform.parent?.children.Remove(((GameObject)o).transform);
+                    g.transform.parent?.children.Remove(g.transform);
                 }
             }
             doomed.Clear();
