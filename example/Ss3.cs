@@ -56,10 +56,11 @@ public static class Ss3
             volumes.Add(volume.ToString("F1", CultureInfo.InvariantCulture));
         }
         return string.Format(CultureInfo.InvariantCulture,
-            "frame {0} | control {1} forward {2} ring {3:F2} | shot {4} | guides {5} | camera {6} size {7:F2} | vol {8} | GOver {9:F2} GWin {10:F2} | ss3 built {11}",
+            "frame {0} | control {1} forward {2} ring {3:F2} | shot {4} | guides {5} | camera {6} size {7:F2} | vol {8} | GOver {9:F2} GWin {10:F2} | UI {12} | ss3 built {11}",
             Time.frameCount, active?.gameObject.name ?? "none", active?.transform.forward, active?.MarkBrown.transform.localScale.x,
             shot?.transform.position.ToString() ?? "none", GameObject.FindGameObjectsWithTag("GuideBullet").Length,
-            cam.transform.position, cam.orthographicSize, string.Join(" ", volumes), manager.GOver.alpha, manager.GWin.alpha, built);
+            cam.transform.position, cam.orthographicSize, string.Join(" ", volumes), manager.GOver.alpha, manager.GWin.alpha, built,
+            string.Join(" ", GameObject.Find("UI").GetComponent<UIManager>().seque.Select(p => p.rectTransform.localScale.x.ToString("F1", CultureInfo.InvariantCulture))));
     }
 
     static void Build()

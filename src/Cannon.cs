@@ -78,9 +78,9 @@ public class Cannon : MonoBehaviour
             }
             if(overBool)
             {
-                // Gains 0.01 alpha per frame, about 100 frames. Backspace reloads only when fully
-                // shown.
-                GOver.alpha += 0.01f;
+                // Gains 0.6 alpha a second, 0.01 per frame at 60 fps, so about 100 frames. Backspace
+                // reloads only when fully shown.
+                GOver.alpha += 0.6f * Time.deltaTime;
                 if (GOver.alpha >= 1 && Input.GetKeyDown(KeyCode.Backspace))
                 {
                     SceneManager.LoadScene("ss3");
@@ -88,7 +88,7 @@ public class Cannon : MonoBehaviour
             }
             else if(winBool)
             {
-                GWin.alpha += 0.01f;
+                GWin.alpha += 0.6f * Time.deltaTime;
                 if(GWin.alpha>=1 && Input.GetKeyDown(KeyCode.Backspace))
                 {
                     SceneManager.LoadScene("ss3");
@@ -99,7 +99,8 @@ public class Cannon : MonoBehaviour
 
     private void CannonController(Vector3 mousePosition)
     {
-        transform.Rotate(new Vector3(0, Input.GetAxis("Horizontal") / RotationParameter, 0));
+        // Horizontal / RotationParameter degrees per frame at 60 fps, scaled by frame time.
+        transform.Rotate(new Vector3(0, Input.GetAxis("Horizontal") / RotationParameter * 60 * Time.deltaTime, 0));
 
         if (Input.GetKeyDown(KeyCode.V))
         {

@@ -76,8 +76,8 @@ public class SorManagar : MonoBehaviour
     }
 
     /// <summary>
-    /// Raises the exposed mixer parameter str by 0.2 each frame until it reaches maxVol, so
-    /// duration follows frame rate; from -80 to 0 takes 400 frames.
+    /// Raises the exposed mixer parameter str by 12 a second, 0.2 per frame at 60 fps, until it
+    /// reaches maxVol; from -80 to 0 takes about 6.7 seconds.
     /// </summary>
     IEnumerator FadeIn01(int i, string str)
     {
@@ -87,10 +87,10 @@ public class SorManagar : MonoBehaviour
 
         mixer.GetFloat(str, out vol); // 해당 audioMixer매개변수의 값을 가져옴 첫번째 매개변수에 해당 매개변수 이름참조문자열 넘겨준다
 
-        // The final value can pass the maximum by less than 0.2.
+        // The final value can pass the maximum by less than one step.
         while (vol < maxVol[i])
         {
-            vol += 0.2f;
+            vol += 12f * Time.deltaTime;
             mixer.SetFloat(str, vol); // 매개변수 값을 제어함
             yield return null;
         }

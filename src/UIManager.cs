@@ -17,8 +17,8 @@ public class UIManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            // Each press starts another coroutine without stopping earlier ones or the pop-in, so
-            // they can fight over the same scales.
+            // Stops the pop-in and any earlier shrink first, so nothing grows the panels again.
+            StopAllCoroutines();
             StartCoroutine(UIAnimOut());
         }
     }

@@ -59,11 +59,11 @@ public class maskControl : MonoBehaviour
 
     IEnumerator scaleDown()
     {
-        Som = true;
         float scaleX = this.transform.localScale.x;
-        // Below 0.1 nothing animates, but Som still flips true and then false.
+        // Below 0.1 nothing animates, and Som is left to any other scaleDown.
         if (scaleX > 0.1)
         {
+            Som = true;
             // It overshoots by 10% first and then settles, which gives a pop.
             float popScale= scaleX + scaleX * 0.1f;
             float downScale = scaleX - Realstep;
@@ -80,8 +80,8 @@ public class maskControl : MonoBehaviour
                 this.transform.localScale = Vector3.Lerp(this.transform.localScale, new Vector3(downScale, downScale, this.transform.localScale.z), Time.deltaTime * 10);
                 yield return null;
             }
+            Som = false;
         }
-        Som = false;
     }
 
     IEnumerator scaleUp()

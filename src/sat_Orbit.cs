@@ -13,7 +13,7 @@ public class sat_Orbit : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Turns a fixed 0.2 degrees per frame, so spin speed follows frame rate.
-        transform.Rotate(axis, 0.2f);
+        // Turns 12 degrees a second, 0.2 degrees per frame at 60 fps.
+        transform.Rotate(axis, 12f * Time.deltaTime);
     }
 }

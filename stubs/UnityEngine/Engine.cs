@@ -94,6 +94,11 @@ namespace UnityEngine
             return new Coroutine();
         }
 
+        internal static void Stop(MonoBehaviour owner)
+        {
+            routines.RemoveAll(r => r.owner == owner);
+        }
+
         // Runs the body up to its next yield, and has it wait a frame or the seconds it asks for.
         static void Step(Routine r)
         {
@@ -184,6 +189,12 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1 / 60f;
         public static int frameCount { get; internal set; }
         internal static float time;
+    }
+
+    public enum Space
+    {
+        World,
+        Self
     }
 
     public enum KeyCode

@@ -162,6 +162,11 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)GetType().GetMethod(methodName, AnyInstance).Invoke(this, null));
         }
+
+        public void StopAllCoroutines()
+        {
+            Host.Stop(this);
+        }
     }
 
     /// <summary>Position and rotation compose with the parent's; a parent's scale is not carried to its children.</summary>
@@ -209,7 +214,7 @@ namespace UnityEngine
             return children[index];
         }
 
-        // Rotate and Translate act in the object's own space.
+        // Rotate acts in the object's own space, and so does Translate unless told Space.World.
         public void Rotate(Vector3 eulers)
         {
             localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
@@ -220,9 +225,9 @@ namespace UnityEngine
             localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
-        public void Translate(Vector3 translation)
+        public void Translate(Vector3 translation, Space relativeTo)
         {
-            position = position + rotation * translation;
+            position = position + (relativeTo == Space.World ? translation : rotation * translation);
         }
     }
 
