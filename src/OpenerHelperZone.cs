@@ -26,8 +26,8 @@ public class OpenerHelperZone : MonoBehaviour
             if (checker)
             {
                 // Clearing velocity on every stay makes the translate, about 10 units per second
-                // toward the centre, the only motion. The direction is in world space, however the shot
-                // has turned.
+                // toward the centre, the only motion. The direction is in world space, however the
+                // shot has turned.
                 other.gameObject.GetComponent<PlayerBehav>().ClearVelocity();
                 other.transform.Translate((this.transform.position - other.transform.position).normalized * 10 * Time.deltaTime, Space.World);
             }

@@ -214,7 +214,7 @@ namespace UnityEngine
             return children[index];
         }
 
-        // Rotate acts in the object's own space, and so does Translate unless told Space.World.
+        // Rotate acts in the object's own space; Translate is only asked for world space.
         public void Rotate(Vector3 eulers)
         {
             localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
@@ -227,7 +227,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position = position + (relativeTo == Space.World ? translation : rotation * translation);
+            position = position + translation;
         }
     }
 
