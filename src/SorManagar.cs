@@ -52,22 +52,22 @@ public class SorManagar : MonoBehaviour
         switch (index)
         {
             case 1:
-                StartCoroutine(FadeIn01(1, "01_Vol"));
+                StartCoroutine(FadeInLayer(1, "01_Vol"));
                 break;
             case 2:
-                StartCoroutine(FadeIn01(2, "02_Vol"));
+                StartCoroutine(FadeInLayer(2, "02_Vol"));
                 break;
             case 3:
-                StartCoroutine(FadeIn01(3, "03_Vol"));
+                StartCoroutine(FadeInLayer(3, "03_Vol"));
                 break;
             case 4:
-                StartCoroutine(FadeIn01(4, "04_Vol"));
+                StartCoroutine(FadeInLayer(4, "04_Vol"));
                 break;
             case 5:
-                StartCoroutine(FadeIn01(5, "05_Vol"));
+                StartCoroutine(FadeInLayer(5, "05_Vol"));
                 break;
             case 6:
-                StartCoroutine(FadeIn01(6, "06_Vol"));
+                StartCoroutine(FadeInLayer(6, "06_Vol"));
                 break;
             // Any index outside 1 to 6 starts no fade.
             default:
@@ -76,22 +76,22 @@ public class SorManagar : MonoBehaviour
     }
 
     /// <summary>
-    /// Raises the exposed mixer parameter str by 12 a second, 0.2 per frame at 60 fps, until it
+    /// Raises the exposed mixer parameter by 12 a second, 0.2 per frame at 60 fps, until it
     /// reaches maxVol; from -80 to 0 takes about 6.7 seconds.
     /// </summary>
-    IEnumerator FadeIn01(int i, string str)
+    IEnumerator FadeInLayer(int i, string parameter)
     {
         // The index arrives 1-based and maxVol is 0-based, so maxVol needs six entries.
         i--;
         float vol;
 
-        mixer.GetFloat(str, out vol); // 해당 audioMixer매개변수의 값을 가져옴 첫번째 매개변수에 해당 매개변수 이름참조문자열 넘겨준다
+        mixer.GetFloat(parameter, out vol); // 해당 audioMixer매개변수의 값을 가져옴 첫번째 매개변수에 해당 매개변수 이름참조문자열 넘겨준다
 
         // The final value can pass the maximum by less than one step.
         while (vol < maxVol[i])
         {
             vol += 12f * Time.deltaTime;
-            mixer.SetFloat(str, vol); // 매개변수 값을 제어함
+            mixer.SetFloat(parameter, vol); // 매개변수 값을 제어함
             yield return null;
         }
 
