@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of src/ (../shared/jobs.md), in its order, then the rules they rest on: each played
-/// through scene ss3 as the example builds and plays it.
+/// The jobs of src/, then the rules they rest on: each played through scene ss3 as the example
+/// builds and plays it.
 /// </summary>
 public class JobTests
 {
